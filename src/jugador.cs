@@ -293,4 +293,21 @@ public partial class jugador : MonoBehaviour {
 		}	
 	}
 	
+	/// <summary>
+	/// Shows points, coins and the life bar (10 lives fill it), and slides the grenade and lightning
+	/// buttons in only while the coins pay for them (10 and 15).
+	/// </summary>
+	public void actualiza_gui(){
+		((UILabel)puntos_txt.GetComponent(typeof(UILabel))).text = puntos_var.ToString();
+		((UILabel)monedas_txt.GetComponent(typeof(UILabel))).text = monedas_var.ToString();
+		
+		Vector3 escala = barra_vida.transform.localScale;
+		escala.x = vidas_var/10f;
+		barra_vida.transform.localScale = escala;
+		
+		((onClick_action)ButtonMinas.GetComponent(typeof(onClick_action))).ACTIVO = monedas_var>=10;
+		((onClick_action)ButtonMinas.GetComponent(typeof(onClick_action))).actualiza_estados();
+		((onClick_action)Buttonrayos.GetComponent(typeof(onClick_action))).ACTIVO = monedas_var>=15;
+		((onClick_action)Buttonrayos.GetComponent(typeof(onClick_action))).actualiza_estados();
+	}
 }

@@ -14,7 +14,7 @@ public class luz_arma : MonoBehaviour {
 			if (disminuyendo) {
 				((Light)GetComponent(typeof(Light))).range = ((Light)GetComponent(typeof(Light))).range - 0.1f;
 				disminuyendo = ((Light)GetComponent(typeof(Light))).range > 0;
-				if (((Light)GetComponent(typeof(Light))).range == 0) {
+				if (((Light)GetComponent(typeof(Light))).range <= 0) {
 					disminuyendo = false;
 					aumentando = true;
 				}
