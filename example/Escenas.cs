@@ -41,7 +41,7 @@ public static class Escenas {
 			Parte<onrelease_carganivel>(Crea("boton_nivel" + (i + 1), i, 0, 0, typeof(onrelease_carganivel))).nivel = i;
 		Crea("selecion_niveles", 0, 0, 0, typeof(selecion_niveles));
 		Crea("texto_php", 0, 0, 0, typeof(GUIText), typeof(php_text));
-		Parte<movimiento_camara_natural>(Crea("camara", 0.336065f, 0.9403422f, 1.138292f, typeof(Camera), typeof(movimiento_camara_natural))).gran_movimiento = true;
+		Parte<movimiento_camara_natural>(Crea("camara", 0, 1, 1.5f, typeof(Camera), typeof(movimiento_camara_natural))).gran_movimiento = true;
 	}
 
 	static GameObject Zombi(string nombre, float z) {

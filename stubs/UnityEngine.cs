@@ -15,6 +15,8 @@ using System.Runtime.CompilerServices;
 namespace UnityEngine {
 
 public class Object {
+	static int lastId;
+	internal readonly int id = ++lastId;
 	string objectName = "";
 	internal bool destroyed;
 	public virtual string name { get { return objectName; } set { objectName = value; } }
@@ -188,19 +190,17 @@ public static class Application {
 
 public static class Physics {
 	public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-	internal static readonly HashSet<Tuple<Collider, Collider>> ignoredPairs = new HashSet<Tuple<Collider, Collider>>();
-	internal static readonly HashSet<Tuple<int, int>> ignoredLayers = new HashSet<Tuple<int, int>>();
+	internal static readonly HashSet<long> ignoredPairs = new HashSet<long>();
+	internal static readonly HashSet<long> ignoredLayers = new HashSet<long>();
 	public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) {
-		if (ignore) { ignoredPairs.Add(Tuple.Create(a, b)); ignoredPairs.Add(Tuple.Create(b, a)); }
-		else { ignoredPairs.Remove(Tuple.Create(a, b)); ignoredPairs.Remove(Tuple.Create(b, a)); }
+		if (ignore) ignoredPairs.Add(Pair(a.id, b.id)); else ignoredPairs.Remove(Pair(a.id, b.id));
 	}
 	public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) {
-		var pair = Tuple.Create(Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-		if (ignore) ignoredLayers.Add(pair); else ignoredLayers.Remove(pair);
+		if (ignore) ignoredLayers.Add(Pair(layer1, layer2)); else ignoredLayers.Remove(Pair(layer1, layer2));
 	}
+	internal static long Pair(int a, int b) { return ((long)Math.Min(a, b) << 32) | (uint)Math.Max(a, b); }
 	internal static bool Ignored(Collider a, Collider b) {
-		return ignoredPairs.Contains(Tuple.Create(a, b))
-			|| ignoredLayers.Contains(Tuple.Create(Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)));
+		return ignoredPairs.Contains(Pair(a.id, b.id)) || ignoredLayers.Contains(Pair(a.gameObject.layer, b.gameObject.layer));
 	}
 }
 
@@ -217,11 +217,6 @@ public class Collider : Component { }
 public class BoxCollider : Collider {
 	public Vector3 center;
 	public Vector3 size = new Vector3(1, 1, 1);
-	internal bool Overlaps(BoxCollider other) {
-		Vector3 a = transform.position + center, b = other.transform.position + other.center;
-		return Math.Abs(a.x - b.x) * 2 < size.x + other.size.x && Math.Abs(a.y - b.y) * 2 < size.y + other.size.y
-			&& Math.Abs(a.z - b.z) * 2 < size.z + other.size.z;
-	}
 }
 
 public class Collision {
@@ -320,7 +315,7 @@ public static class EngineHost {
 	static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 	static readonly List<Component> notStarted = new List<Component>();
 	static readonly List<Routine> routines = new List<Routine>();
-	static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
+	static HashSet<long> touching = new HashSet<long>();
 	static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
 
 	public static string scene { get; private set; }
@@ -372,18 +367,24 @@ public static class EngineHost {
 			if (body.useGravity) body.velocity = body.velocity + Physics.gravity * Time.deltaTime;
 			body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
 		}
-		var boxes = objects.SelectMany(o => o.components).OfType<BoxCollider>().Where(b => !b.destroyed).ToArray();
-		var now = new HashSet<Tuple<Collider, Collider>>();
-		for (int i = 0; i < boxes.Length; i++)
-			for (int j = i + 1; j < boxes.Length; j++) {
-				BoxCollider a = boxes[i], b = boxes[j];
-				if ((a.rigidbody == null && b.rigidbody == null) || Physics.Ignored(a, b) || !a.Overlaps(b)) continue;
-				var pair = Tuple.Create<Collider, Collider>(a, b);
+		// World boxes (position + center, size), swept in order of their left edge.
+		var boxes = objects.SelectMany(o => o.components).OfType<BoxCollider>().Where(b => !b.destroyed)
+			.Select(b => new { collider = b, at = b.transform.position + b.center, moving = b.rigidbody != null })
+			.OrderBy(b => b.at.x - b.collider.size.x / 2).ToArray();
+		var now = new HashSet<long>();
+		for (int i = 0; i < boxes.Length; i++) {
+			var a = boxes[i];
+			for (int j = i + 1; j < boxes.Length && (boxes[j].at.x - boxes[j].collider.size.x / 2) < a.at.x + a.collider.size.x / 2; j++) {
+				var b = boxes[j];
+				if ((!a.moving && !b.moving) || Math.Abs(a.at.y - b.at.y) * 2 >= a.collider.size.y + b.collider.size.y
+					|| Math.Abs(a.at.z - b.at.z) * 2 >= a.collider.size.z + b.collider.size.z || Physics.Ignored(a.collider, b.collider)) continue;
+				long pair = Physics.Pair(a.collider.id, b.collider.id);
 				now.Add(pair);
 				if (touching.Contains(pair)) continue;
-				Call(a.gameObject, new Collision { gameObject = b.gameObject });
-				Call(b.gameObject, new Collision { gameObject = a.gameObject });
+				Call(a.collider.gameObject, new Collision { gameObject = b.collider.gameObject });
+				Call(b.collider.gameObject, new Collision { gameObject = a.collider.gameObject });
 			}
+		}
 		touching = now;
 	}
 
