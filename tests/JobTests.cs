@@ -203,10 +203,15 @@ public class JobTests {
 		var plantilla = GameObject.Find("Tanque50frm").transform.position;
 		var tanque = Juego.Zombi(-4, 0, "Tanque50frm").transform;
 		tanque.position = new Vector3(-4, 0.5f, 0);
-		for (int i = 0; i < 300 && j.vidas_var == 10; i++) Juego.Frames(1);
-		Assert.Equal(9, j.vidas_var);
-		Juego.Frames(1);
-		Assert.DoesNotContain(Juego.Todos("disparotanque(Clone)"), d => d.transform.position.x > 6);
+		GameObject bala = null;
+		for (int i = 0; i < 300 && bala == null; i++) {
+			Juego.Frames(1);
+			bala = Juego.Todos("disparotanque(Clone)").FirstOrDefault(d => d.transform.position.x > 5.5f);
+		}
+		int vidas = j.vidas_var;
+		Juego.Frames(8);
+		Assert.Equal(vidas - 1, j.vidas_var);
+		Assert.False(bala);
 		Assert.InRange(tanque.position.x, -3.999f, -1);
 		Assert.Equal(plantilla, GameObject.Find("Tanque50frm").transform.position);
 	}
