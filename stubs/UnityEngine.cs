@@ -244,7 +244,6 @@ public class Animation : Behaviour, IEnumerable {
 public class AudioClip : Object { }
 
 public class AudioSource : Behaviour {
-	public AudioClip clip;
 	public void Play() { }
 }
 
