@@ -380,14 +380,14 @@ public static class EngineHost {
 				long pair = Physics.Pair(a.collider.id, b.collider.id);
 				now.Add(pair);
 				if (touching.Contains(pair)) continue;
-				Call(a.collider.gameObject, new Collision { gameObject = b.collider.gameObject });
-				Call(b.collider.gameObject, new Collision { gameObject = a.collider.gameObject });
+				Collide(a.collider.gameObject, new Collision { gameObject = b.collider.gameObject });
+				Collide(b.collider.gameObject, new Collision { gameObject = a.collider.gameObject });
 			}
 		}
 		touching = now;
 	}
 
-	static void Call(GameObject target, Collision collision) {
+	static void Collide(GameObject target, Collision collision) {
 		foreach (var c in target.components.ToArray()) Call(c, "OnCollisionEnter", collision);
 	}
 
