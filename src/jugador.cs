@@ -134,8 +134,10 @@ public partial class jugador : MonoBehaviour {
 		// Keeps the bullet from hitting the player at spawn.
 		Physics.IgnoreCollision(disparo_obj.collider,gameObject.collider,true);
 		
-		if(disparos>1)
+		if(disparos>1){
 			Physics.IgnoreCollision(disparo_obj2.collider,disparo_obj.collider,true);
+			Physics.IgnoreCollision(disparo_obj2.collider,gameObject.collider,true);
+		}
 	
 		// Global layer rules, reapplied on every shot: layer 0 ignores 8, layer 9 ignores itself,
 		// and 8 ignores 9.
@@ -248,7 +250,7 @@ public partial class jugador : MonoBehaviour {
 		cadencia_disparo_contador+=1;
 		
 		/*PAUSAR EL JUEGO*/
-		if(Input.GetKey("p")){
+		if(Input.GetKeyDown("p")){
 				
 			if(juego_pausado==false){
 				juego_pausado=true;
@@ -268,6 +270,7 @@ public partial class jugador : MonoBehaviour {
 			
 			if(esperar_siguiente_disparo<=0){
 				cadencia_disparo_contador=0;
+				esperar_siguiente_disparo=cadencia_disparo;
 				animation.Play("esperando",PlayMode.StopAll);
 				dispara();
 			}

@@ -40,10 +40,13 @@ public class moneda : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Each click adds one coin and flies the coin up 15 units over 5 s; repeated clicks during the
-	/// flight add more coins.
+	/// The first click adds one coin, stops the fall and flies the coin up 15 units over 5 s; clicks
+	/// during the flight add nothing.
 	/// </summary>
 	public void OnMouseDown () {
+		if(va_desapareciendo==0)
+			return;
+		va_desapareciendo = 0;
 		audio.Play();
 		iTween.MoveTo(gameObject,new Vector3(gameObject.transform.position.x,gameObject.transform.position.y+15,gameObject.transform.position.z),5);
 		

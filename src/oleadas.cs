@@ -195,8 +195,9 @@ public class oleadas : MonoBehaviour {
 
 		GameObject.Find("camara").animation.Play("camara_nivel1", PlayMode.StopAll);
 		
-		// Wave 0 skips the "next wave" banner, so the first wave of a stage starts without it.
-		if (oleada_actual > 0){
+		// The stage's first call (wave -1) skips the "next wave" banner, so the first wave of a stage
+		// starts without it.
+		if (oleada_actual >= 0){
 		GameObject.Find("next_").animation.Play("NEXT_wave1", PlayMode.StopAll);
 		GameObject.Find("wave_").animation.Play("next_WAVE2", PlayMode.StopAll);
 		
@@ -215,9 +216,9 @@ public class oleadas : MonoBehaviour {
 					if (oleada_actual > 10- (PlayerPrefs.GetInt("nive_atual_global") *2 ) && (GameObject.Find("jugador").GetComponent(typeof(jugador)) as jugador).disparos == 1){
 						pon_arma();
 					}
-		// The last wave rolls into a new stage. siguiente_mega_nivel resets the wave to 0 and
-		// calls this method again, so niveles_por_meganivel must be at least 2 or the two calls
-		// keep calling each other.
+		// The last wave rolls into a new stage. siguiente_mega_nivel resets the wave to -1 and
+		// calls this method again, which opens wave 0, so niveles_por_meganivel must be at least 1
+		// or the two calls keep calling each other.
 		if (oleada_actual == (niveles_por_meganivel-1)){
 			siguiente_mega_nivel();
 		}else{
@@ -321,8 +322,8 @@ public class oleadas : MonoBehaviour {
 		
 	public virtual void siguiente_mega_nivel(){
 		
-		//reset back to the first oleada
-		oleada_actual=0;
+		//reset back to the first oleada (siguiente_nivel steps it to 0)
+		oleada_actual=-1;
 
 		//guardamos el nivel en la pref
 		PlayerPrefs.SetInt("nive_atual_global",PlayerPrefs.GetInt("nive_atual_global")+1);

@@ -37,7 +37,7 @@ public class tanque : MonoBehaviour {
 	
 	var disparar_arriba = 0;
 	// Fires at most once per delay, with the next shot after a random delay of delayAmount to 4 s.
-	if (Time.time <= timeDelay)return;
+	if (Time.time > timeDelay){
 		timeDelay = Time.time + Random.Range(delayAmount,4);
 	
 	if (Mathf.Abs(velocityX)<=Mathf.Abs(velocityZ)){
@@ -45,6 +45,7 @@ public class tanque : MonoBehaviour {
 	}else{
 		createFireball(velocityZ);
 
+	}
 	}
 
 	// Clones are not named exactly "Tanque50frm", so only the scene template neither moves nor

@@ -2,6 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class vida : MonoBehaviour {
+bool usado;
 
 public virtual void Start () {
 	
@@ -18,6 +19,9 @@ public virtual void Update () {
 
 
 public virtual void OnMouseDown(){
+// A pickup gives its life once; taps while it flies away do nothing.
+if (usado) return;
+usado = true;
 iTween.MoveTo(gameObject, new Vector3(gameObject.transform.position.x,gameObject.transform.position.y+15,gameObject.transform.position.z), 5);
  // Lives are capped at 10; a pickup tapped at the cap still flies away but gives nothing.
  if ((GameObject.Find("jugador").GetComponent(typeof(jugador)) as jugador).vidas_var < 10){

@@ -172,6 +172,8 @@ public struct Touch {
 
 public static class Input {
 	public static bool GetKey(string name) { return EngineHost.keys.Contains(name); }
+	// True only in the first frame that the key is held.
+	public static bool GetKeyDown(string name) { return EngineHost.pressed.Contains(name); }
 	public static int touchCount { get { return EngineHost.touches.Length; } }
 	public static Touch GetTouch(int index) { return EngineHost.touches[index]; }
 }
@@ -308,7 +310,7 @@ public static class EngineHost {
 
 	internal static readonly List<GameObject> objects = new List<GameObject>();
 	internal static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-	internal static readonly HashSet<string> keys = new HashSet<string>();
+	internal static readonly HashSet<string> keys = new HashSet<string>(), pressed = new HashSet<string>();
 	internal static Touch[] touches = new Touch[0];
 	internal static string levelToLoad;
 	static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -327,6 +329,7 @@ public static class EngineHost {
 		PlayerPrefs.values.Clear();
 		Physics.ignoredLayers.Clear();
 		keys.Clear();
+		pressed.Clear();
 		touches = new Touch[0];
 		Random.generator = new System.Random(0);
 		Time.time = 0;
@@ -334,7 +337,10 @@ public static class EngineHost {
 		Load(name);
 	}
 
-	public static void Key(string name, bool down) { if (down) keys.Add(name); else keys.Remove(name); }
+	public static void Key(string name, bool down) {
+		if (!down) keys.Remove(name);
+		else if (keys.Add(name)) pressed.Add(name);
+	}
 	public static void Touches(params Touch[] current) { touches = current; }
 	public static void MouseDown(GameObject target) { if (target) target.SendMessage("OnMouseDown"); }
 	public static void MouseUp(GameObject target) { if (target) target.SendMessage("OnMouseUp"); }
@@ -350,6 +356,7 @@ public static class EngineHost {
 		}
 		foreach (var c in objects.SelectMany(o => o.components).Where(c => c is Behaviour && !notStarted.Contains(c)).ToArray())
 			if (Alive(c)) Call(c, "Update");
+		pressed.Clear();
 		foreach (var r in routines.ToArray())
 			if (!Alive(r.owner)) routines.Remove(r);
 			else if (Time.time >= r.resumeAt) Step(r);

@@ -34,8 +34,8 @@ public class JobTests {
 		Assert.Equal(2, PlayerPrefs.GetInt("nive_atual_global"));
 		Assert.Equal(0, GameObject.Find("nivel2").transform.position.y);
 		Assert.Equal(100000, GameObject.Find("nivel1").transform.position.y);
-		// Stage 2, wave 1: (1 * 2 + 4) * (2 * 2) = 24 zombies, one already out.
-		Assert.Equal("Wave 1 | Zombies Left: 23", Juego.Texto("lb_nivel"));
+		// Stage 2, wave 0: (0 * 2 + 4) * (2 * 2) = 16 zombies, one already out.
+		Assert.Equal("Wave 0 | Zombies Left: 15", Juego.Texto("lb_nivel"));
 	}
 
 	[Fact]
@@ -60,7 +60,7 @@ public class JobTests {
 	[Fact]
 	public void ShootingFiresOneBulletOrTwo() {
 		var j = Juego.Nivel1();
-		Juego.Tecla("d", 1);
+		Juego.Tecla("d", 10);
 		Assert.Single(Juego.Todos("disparo(Clone)"));
 		j.disparos = 2;
 		Juego.Tecla("d", 1);
@@ -105,7 +105,7 @@ public class JobTests {
 		Assert.Equal("cyclone", Juego.Parte<EffectController>("EffectClient").lastEffect);
 		Assert.Equal("NEXT_wave1", Juego.Parte<Animation>("next_").playing);
 		Juego.Frames(90);
-		Assert.StartsWith("Wave 2 |", Juego.Texto("lb_nivel"));
+		Assert.StartsWith("Wave 1 |", Juego.Texto("lb_nivel"));
 		Assert.False(z);
 	}
 
@@ -121,11 +121,11 @@ public class JobTests {
 	[Fact]
 	public void WavesSpawnByTheTableCountDownAndEndWithTheBoss() {
 		Juego.Nivel1();
-		Assert.Equal("Wave 1 | Zombies Left: 11", Juego.Texto("lb_nivel"));
-		Juego.Frames(58);
-		Assert.Equal("Wave 1 | Zombies Left: 10", Juego.Texto("lb_nivel"));
+		Assert.Equal("Wave 0 | Zombies Left: 7", Juego.Texto("lb_nivel"));
+		Juego.Frames(61);
+		Assert.Equal("Wave 0 | Zombies Left: 6", Juego.Texto("lb_nivel"));
 		for (int i = 0; i < 600 && Juego.Todos("ZOMBIEFINAL(Clone)").Length == 0; i++) Juego.Frames(1);
-		Assert.Equal("Wave 1 | Zombies Left: 2", Juego.Texto("lb_nivel"));
+		Assert.Equal("Wave 0 | Zombies Left: 2", Juego.Texto("lb_nivel"));
 		Assert.Equal(1, Escenas.Parte<zombie>(Juego.Todos("ZOMBIEFINAL(Clone)")[0]).ultimo_zombie);
 	}
 
@@ -139,6 +139,7 @@ public class JobTests {
 		Juego.Frames(30);
 		Assert.InRange(y - moneda.transform.position.y, 0.45f, 0.55f);
 		EngineHost.MouseDown(moneda);
+		EngineHost.MouseDown(moneda);
 		Assert.Equal(1, j.monedas_var);
 		Assert.Equal("1", Juego.Texto("monedas_txt"));
 		Juego.Frames(95);
@@ -150,13 +151,17 @@ public class JobTests {
 		var j = Juego.Nivel1();
 		j.vidas_var = 9;
 		Juego.Parte<oleadas>("jugador").pon_caja(GameObject.Find("vida_item"));
+		Juego.Parte<oleadas>("jugador").pon_caja(GameObject.Find("vida_item"));
 		Juego.Frames(1);
-		var caja = Juego.Todos("vida_item(Clone)")[0];
-		EngineHost.MouseDown(caja);
+		var cajas = Juego.Todos("vida_item(Clone)");
+		EngineHost.MouseDown(cajas[0]);
 		Assert.Equal(10, j.vidas_var);
-		EngineHost.MouseDown(caja);
+		EngineHost.MouseDown(cajas[1]);
 		Assert.Equal(10, j.vidas_var);
 		Assert.Equal(1, GameObject.Find("barra_vida").transform.localScale.x);
+		j.vidas_var = 5;
+		EngineHost.MouseDown(cajas[0]);
+		Assert.Equal(5, j.vidas_var);
 	}
 
 	[Fact]
@@ -203,6 +208,8 @@ public class JobTests {
 		var plantilla = GameObject.Find("Tanque50frm").transform.position;
 		var tanque = Juego.Zombi(-4, 0, "Tanque50frm").transform;
 		tanque.position = new Vector3(-4, 0.5f, 0);
+		Juego.Frames(1);
+		Assert.True(tanque.position.x > -4);
 		GameObject bala = null;
 		for (int i = 0; i < 300 && bala == null; i++) {
 			Juego.Frames(1);
@@ -220,7 +227,7 @@ public class JobTests {
 	public void PauseStopsTheGameUntilPressedAgain() {
 		var j = Juego.Nivel1();
 		var z = Juego.Zombi(0, 0).transform;
-		Juego.Tecla("p", 1);
+		Juego.Tecla("p", 2);
 		float x = z.position.x;
 		Juego.Frames(10);
 		Assert.True(j.juego_pausado);
@@ -260,7 +267,7 @@ public class JobTests {
 		Juego.Nivel1();
 		var panel = GameObject.Find("Panel_Logro").transform;
 		Assert.Equal(-75, panel.position.y);
-		for (int i = 0; i < 7; i++) Juego.Parte<oleadas>("jugador").siguiente_nivel();
+		for (int i = 0; i < 8; i++) Juego.Parte<oleadas>("jugador").siguiente_nivel();
 		Juego.Frames(32);
 		Assert.Equal(2, PlayerPrefs.GetInt("nivel_conseguido"));
 		Assert.Equal(0, panel.position.y, 3);

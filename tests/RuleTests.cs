@@ -10,14 +10,14 @@ public class RuleTests {
 		var o = Juego.Parte<oleadas>("jugador");
 		var jefes = new[] { "ZOMBIEFINAL", "ZOMBIEFINAL", "ZOMBIEFINAL", "Tanque50frm", "coche", "coche", "coche", "Tanque50frm", "Tanque50frm" };
 		for (int ola = 1; ola <= 9; ola++) {
-			if (ola > 1) o.siguiente_nivel();
+			o.siguiente_nivel();
 			int antes = Juego.Todos(jefes[ola - 1] + "(Clone)").Length;
 			o.crea_zombie(GameObject.Find("ZOMBIEHOMBRE1"), 1, 0);
 			Assert.Equal(antes + 1, Juego.Todos(jefes[ola - 1] + "(Clone)").Length);
 		}
 		Juego.Nivel1();
 		o = Juego.Parte<oleadas>("jugador");
-		for (int ola = 2; ola <= 5; ola++) o.siguiente_nivel();
+		for (int ola = 1; ola <= 5; ola++) o.siguiente_nivel();
 		Juego.Frames(100);
 		o.crea_zombie(GameObject.Find("ZOMBIEHOMBRE1"), 1, 0);
 		var aviso = GameObject.Find("danger_lb").transform;
@@ -31,9 +31,10 @@ public class RuleTests {
 	[Fact]
 	public void TheWaveTableCapsAWaveAtFortyZombies() {
 		Juego.Nivel1(2);
-		Assert.Equal("Wave 1 | Zombies Left: 35", Juego.Texto("lb_nivel"));
+		Assert.Equal("Wave 0 | Zombies Left: 23", Juego.Texto("lb_nivel"));
 		Juego.Parte<oleadas>("jugador").siguiente_nivel();
-		Juego.Frames(58);
+		Juego.Parte<oleadas>("jugador").siguiente_nivel();
+		Juego.Frames(61);
 		Assert.Equal("Wave 2 | Zombies Left: 39", Juego.Texto("lb_nivel"));
 	}
 
@@ -41,15 +42,15 @@ public class RuleTests {
 	public void WaveNineDropsPickupsAndRollsIntoTheNextStage() {
 		Juego.Nivel1();
 		var o = Juego.Parte<oleadas>("jugador");
-		for (int ola = 2; ola <= 9; ola++) o.siguiente_nivel();
+		for (int ola = 1; ola <= 9; ola++) o.siguiente_nivel();
 		Assert.NotEmpty(Juego.Todos("vida_item(Clone)"));
 		Assert.Empty(Juego.Todos("ARMA_GET(Clone)"));
 		o.siguiente_nivel();
 		Assert.Single(Juego.Todos("ARMA_GET(Clone)"));
 		Assert.Equal(2, PlayerPrefs.GetInt("nive_atual_global"));
 		Assert.Equal(0, GameObject.Find("nivel2").transform.position.y);
-		Juego.Frames(58);
-		Assert.Equal("Wave 1 | Zombies Left: 23", Juego.Texto("lb_nivel"));
+		Juego.Frames(61);
+		Assert.Equal("Wave 0 | Zombies Left: 15", Juego.Texto("lb_nivel"));
 	}
 
 	[Fact]
