@@ -72,8 +72,8 @@ public class oleadas : MonoBehaviour {
 			spawnedEnemies = 0;
 		}
 
-		//random del Valta de la velocidad del Zombie
-		float iFloatVelocidad = 0.2f;
+		//cuanto retrocede el zombie con cada impacto
+		float retraso_impacto = 0.2f;
 		//random vida zombie
 		int iIntVida;
 		
@@ -92,19 +92,18 @@ public class oleadas : MonoBehaviour {
 		if (ultimo_zombie == 1){
 			if (oleada_actual < 4){
 				zombie_tipo = GameObject.Find("ZOMBIEFINAL");
-				iFloatVelocidad = 0.1f;
+				retraso_impacto = 0.1f;
 				iIntVida = 10;
 				zeroFloatVelocidad = 0.7f;
 			}else if (oleada_actual > 4 && oleada_actual < 8){
 				offset_incial_x = -20;
 				zombie_tipo = GameObject.Find("coche");
-				iFloatVelocidad = 0;
+				retraso_impacto = 0;
 				iIntVida = 10;
 				zeroFloatVelocidad = 4;
-				float geltAmountX = spawnspot[spawnedEnemies].transform.position.x;
-				Vector3 geltCurDanger= GameObject.Find("danger_lb").transform.position;
-				geltCurDanger.x = geltAmountX;
-				GameObject.Find("danger_lb").transform.position= geltCurDanger;
+				Vector3 posicion_danger = GameObject.Find("danger_lb").transform.position;
+				posicion_danger.x = spawnspot[spawnedEnemies].transform.position.x;
+				GameObject.Find("danger_lb").transform.position = posicion_danger;
 				// The danger label slides to the car's lane first and leaves to x -10 after a 4 s
 				// delay.
 				iTween.MoveTo(GameObject.Find("danger_lb"), new Vector3(-1.27f, spawnspot[spawnedEnemies].transform.position.y, spawnspot[spawnedEnemies].transform.position.z), 3); 
@@ -116,70 +115,64 @@ public class oleadas : MonoBehaviour {
 				// The life value 33 marks this boss, and later steps test for it to skip setting
 				// the zombie component.
 				iIntVida = 33;
-				iFloatVelocidad = 0;
+				retraso_impacto = 0;
 				zeroFloatVelocidad = 0.2f;
 			}else{
 				offset_incial_x = 0;
 				zombie_tipo = GameObject.Find("Tanque50frm");
 				iIntVida = 30;
-				iFloatVelocidad = 0;
+				retraso_impacto = 0;
 				zeroFloatVelocidad = 0.2f;
 			}
 		}
 		
 		//AQUI LO CREAMOS
-		Transform ZeroTransform= Instantiate(zombie_tipo.transform,
+		Transform nuevo_zombie= Instantiate(zombie_tipo.transform,
 		   new Vector3(spawnspot[spawnedEnemies].transform.position.x +offset_incial_x,spawnspot[spawnedEnemies].transform.position.y,spawnspot[spawnedEnemies].transform.position.z),
 		   Quaternion.identity) as Transform;
-		if (iIntVida!=33)(ZeroTransform.GetComponent(typeof(zombie)) as zombie).impacto_retraso = iFloatVelocidad; //cada zombie tarda un poco mas segun su cadencia en aparecer...
+		if (iIntVida!=33)(nuevo_zombie.GetComponent(typeof(zombie)) as zombie).impacto_retraso = retraso_impacto; //cada zombie tarda un poco mas segun su cadencia en aparecer...
 		// Each axis is shifted by the collider's local center so that the collider, not the pivot,
 		// sits on the spawn point.
-		var tr_z = ZeroTransform.transform.position.z - (ZeroTransform.GetComponent(typeof(BoxCollider)) as BoxCollider).center.z;
-		var geltCur0= ZeroTransform.transform.position;
-		geltCur0.z = tr_z;
-		ZeroTransform.transform.position= geltCur0;
-		var tr_x = ZeroTransform.transform.position.x - (ZeroTransform.GetComponent(typeof(BoxCollider)) as BoxCollider).center.x;
-		var geltCur1= ZeroTransform.transform.position;
-		geltCur1.x = tr_x;
-		ZeroTransform.transform.position= geltCur1;
+		var posicion_zombie = nuevo_zombie.transform.position;
+		posicion_zombie.z = posicion_zombie.z - (nuevo_zombie.GetComponent(typeof(BoxCollider)) as BoxCollider).center.z;
+		nuevo_zombie.transform.position = posicion_zombie;
+		posicion_zombie = nuevo_zombie.transform.position;
+		posicion_zombie.x = posicion_zombie.x - (nuevo_zombie.GetComponent(typeof(BoxCollider)) as BoxCollider).center.x;
+		nuevo_zombie.transform.position = posicion_zombie;
 		
-		var tr_y= ZeroTransform.transform.position.y - (ZeroTransform.GetComponent(typeof(BoxCollider)) as BoxCollider).center.y;
-		var geltCur2= ZeroTransform.transform.position;
-		geltCur2.y = tr_y;
-		ZeroTransform.transform.position= geltCur2;
+		posicion_zombie = nuevo_zombie.transform.position;
+		posicion_zombie.y = posicion_zombie.y - (nuevo_zombie.GetComponent(typeof(BoxCollider)) as BoxCollider).center.y;
+		nuevo_zombie.transform.position = posicion_zombie;
 		
 		if (iIntVida!=33){
-			(ZeroTransform.GetComponent(typeof(zombie)) as zombie).velocidad = zeroFloatVelocidad; 
-			(ZeroTransform.GetComponent(typeof(zombie)) as zombie).vida= iIntVida;
-			(ZeroTransform.GetComponent(typeof(zombie)) as zombie).ultimo_zombie = ultimo_zombie;
+			(nuevo_zombie.GetComponent(typeof(zombie)) as zombie).velocidad = zeroFloatVelocidad; 
+			(nuevo_zombie.GetComponent(typeof(zombie)) as zombie).vida= iIntVida;
+			(nuevo_zombie.GetComponent(typeof(zombie)) as zombie).ultimo_zombie = ultimo_zombie;
 		}
 		
 		
 		//diferencia entre zombies con escudo, sin nada..etc que vengan otros en el futuro
-		var miControl = elemento;
-		switch (miControl){
+		switch (elemento){
 			case 1: //zombie con escudo...
 				GameObject miEscudo; //creamos la variable escudo
 				
 				// The shield is cloned from the scene object named "escudo" and parented to the
 				// zombie, so it moves and is destroyed with it.
-				miEscudo= Instantiate(GameObject.Find("escudo"),ZeroTransform.transform.position,Quaternion.identity) as GameObject; //cargamso el recurso y lo instanciamos
+				miEscudo= Instantiate(GameObject.Find("escudo"),nuevo_zombie.transform.position,Quaternion.identity) as GameObject; //cargamso el recurso y lo instanciamos
 				miEscudo.gameObject.AddComponent("escudo"); //le ponemso su componente
 				miEscudo.tag = "zombie";//metemos un tag para las colisiones
-				miEscudo.transform.parent = ZeroTransform.transform; //hacemos al padre ZeroTransform
+				miEscudo.transform.parent = nuevo_zombie.transform; //hacemos al padre nuevo_zombie
 				
-				var varposition = miEscudo.transform.position.x + 0.4f; //ponemos el escudo un poquito mas delante y un poquito mas arriba
-				var geltCur3= miEscudo.transform.position;
-				geltCur3.x = varposition;
-				miEscudo.transform.position= geltCur3;
+				var posicion_escudo = miEscudo.transform.position; //ponemos el escudo un poquito mas delante y un poquito mas arriba
+				posicion_escudo.x = posicion_escudo.x + 0.4f;
+				miEscudo.transform.position = posicion_escudo;
 
-				var varpositiony = miEscudo.transform.position.y + 0.5f;
-				var geltCur4= miEscudo.transform.position;
-				geltCur4.y = varpositiony;
-				miEscudo.transform.position= geltCur4;
+				posicion_escudo = miEscudo.transform.position;
+				posicion_escudo.y = posicion_escudo.y + 0.5f;
+				miEscudo.transform.position = posicion_escudo;
 
 				//el escudo va mas lento que la velocidad zombie para que no se pierda..(ira directamente con su padre
-				(ZeroTransform.GetComponent(typeof(zombie)) as zombie).velocidad = 0.3f;
+				(nuevo_zombie.GetComponent(typeof(zombie)) as zombie).velocidad = 0.3f;
 
 				
 				break;
@@ -254,7 +247,7 @@ public class oleadas : MonoBehaviour {
 	public virtual void pon_caja(GameObject regalo){
 	
 		// The integer Random.Range excludes its upper bound, so x is -2, -1, 0 or 1.
-		GameObject vidatr =Instantiate(regalo,new Vector3((Random.Range(-2,2)),5,0),Quaternion.identity) as GameObject;
+		Instantiate(regalo,new Vector3((Random.Range(-2,2)),5,0),Quaternion.identity);
 		
 
 			// These layer ignores are global physics settings and stay in force after this call.
@@ -268,8 +261,8 @@ public class oleadas : MonoBehaviour {
 
 	public virtual void pon_arma(){
 		
-		GameObject vidatr =Instantiate(GameObject.Find("ARMA_GET"),new Vector3((Random.Range(-2,2)),1,0),Quaternion.identity) as GameObject;
-		vidatr.transform.Rotate(Vector3.up * 90);
+		GameObject arma =Instantiate(GameObject.Find("ARMA_GET"),new Vector3((Random.Range(-2,2)),1,0),Quaternion.identity) as GameObject;
+		arma.transform.Rotate(Vector3.up * 90);
 			Physics.IgnoreLayerCollision (0, 8);
 			Physics.IgnoreLayerCollision(9,9);
 			Physics.IgnoreLayerCollision(8,9);
@@ -332,46 +325,37 @@ public class oleadas : MonoBehaviour {
 		var nive_atu = PlayerPrefs.GetInt("nive_atual_global");
 		//TEMPORALIZAMSO LA POSI DE LAS BANDERAS
 		if (nive_atu == 1){
-			float geltAmountY = -0.12f; 
-			var geltCur0= GameObject.Find("nivel1").transform.position;
-			geltCur0.y = geltAmountY;
-			GameObject.Find("nivel1").transform.position= geltCur0;
-			var geltAmountY1 = 100000;
-			var geltCur1= GameObject.Find("nivel2").transform.position;
-			geltCur1.y = geltAmountY1;
-			GameObject.Find("nivel2").transform.position= geltCur1;
-			var geltAmountY2 = 100000;
-			var geltCur2= GameObject.Find("nivel3").transform.position;
-			geltCur2.y = geltAmountY2;
-			GameObject.Find("nivel3").transform.position= geltCur2;
+			var posicion_bandera = GameObject.Find("nivel1").transform.position;
+			posicion_bandera.y = -0.12f;
+			GameObject.Find("nivel1").transform.position = posicion_bandera;
+			posicion_bandera = GameObject.Find("nivel2").transform.position;
+			posicion_bandera.y = 100000;
+			GameObject.Find("nivel2").transform.position = posicion_bandera;
+			posicion_bandera = GameObject.Find("nivel3").transform.position;
+			posicion_bandera.y = 100000;
+			GameObject.Find("nivel3").transform.position = posicion_bandera;
 			
 		}else if (nive_atu == 2){
-			var geltAmountY3 =  100000;
-			var geltCur3= GameObject.Find("nivel1").transform.position;
-			geltCur3.y = geltAmountY3;
-			GameObject.Find("nivel1").transform.position= geltCur3;
-			var geltAmountY4 = 0;
-			var geltCur4= GameObject.Find("nivel2").transform.position;
-			geltCur4.y = geltAmountY4;
-			GameObject.Find("nivel2").transform.position= geltCur4;
-			var geltAmountY5 = 100000;
-			var geltCur5= GameObject.Find("nivel3").transform.position;
-			geltCur5.y = geltAmountY5;
-			GameObject.Find("nivel3").transform.position= geltCur5;
+			var posicion_bandera = GameObject.Find("nivel1").transform.position;
+			posicion_bandera.y = 100000;
+			GameObject.Find("nivel1").transform.position = posicion_bandera;
+			posicion_bandera = GameObject.Find("nivel2").transform.position;
+			posicion_bandera.y = 0;
+			GameObject.Find("nivel2").transform.position = posicion_bandera;
+			posicion_bandera = GameObject.Find("nivel3").transform.position;
+			posicion_bandera.y = 100000;
+			GameObject.Find("nivel3").transform.position = posicion_bandera;
 			
 		}else if (nive_atu == 3){
-			var geltAmountY6 = 100000;
-			var geltCur6= GameObject.Find("nivel1").transform.position;
-			geltCur6.y = geltAmountY6;
-			GameObject.Find("nivel1").transform.position= geltCur6;
-			var geltAmountY7 = 100000;
-			var geltCur7= GameObject.Find("nivel2").transform.position;
-			geltCur7.y = geltAmountY7;
-			GameObject.Find("nivel2").transform.position= geltCur7;
-			float geltAmountY8 = -0.12f;
-			var geltCur8= GameObject.Find("nivel3").transform.position;
-			geltCur8.y = geltAmountY8;
-			GameObject.Find("nivel3").transform.position= geltCur8;
+			var posicion_bandera = GameObject.Find("nivel1").transform.position;
+			posicion_bandera.y = 100000;
+			GameObject.Find("nivel1").transform.position = posicion_bandera;
+			posicion_bandera = GameObject.Find("nivel2").transform.position;
+			posicion_bandera.y = 100000;
+			GameObject.Find("nivel2").transform.position = posicion_bandera;
+			posicion_bandera = GameObject.Find("nivel3").transform.position;
+			posicion_bandera.y = -0.12f;
+			GameObject.Find("nivel3").transform.position = posicion_bandera;
 			
 		}
 		
