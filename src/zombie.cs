@@ -55,11 +55,9 @@ public class zombie : MonoBehaviour {
 		muerto = 0;
 		sangre = GameObject.Find("sangre");
 
-		var enumerator1 = animation.GetEnumerator();
-		while (enumerator1.MoveNext()) {
-			var item1 = (UnityEngine.AnimationState) enumerator1.Current;
+		foreach (AnimationState estado in animation) {
 			// Animation speed follows walk speed: the default 0.28 plays at 0.56.
-			item1.speed = velocidad * 2;
+			estado.speed = velocidad * 2;
 		}
 	}
 
@@ -94,10 +92,8 @@ public class zombie : MonoBehaviour {
 			( (jugador) GameObject.Find("jugador").GetComponent(typeof(jugador)) ).puntos_var = ( (jugador) GameObject.Find("jugador").GetComponent(typeof(jugador)) ).puntos_var + 1;
 			( (jugador) GameObject.Find("jugador").GetComponent(typeof(jugador)) ).actualiza_gui();
 
-			var enumerator2 = animation.GetEnumerator();
-			while (enumerator2.MoveNext()) {
-				var item2 = (UnityEngine.AnimationState) enumerator2.Current;
-				item2.speed = 0.8f;
+			foreach (AnimationState estado in animation) {
+				estado.speed = 0.8f;
 			}
 
 			// Coins depend on velocidad: 3 or less drops one coin, anything faster drops three.
@@ -109,7 +105,7 @@ public class zombie : MonoBehaviour {
 			// removed this frame instead of sinking like a killed one.
 			muerto = 1;
 			( (jugador) GameObject.Find("jugador").GetComponent(typeof(jugador)) ).quita_vida();
-			Destroy(gameObject, 0 * 1);
+			Destroy(gameObject);
 			if (ultimo_zombie == 1) {
 				( (oleadas) GameObject.Find("jugador").GetComponent(typeof(oleadas)) ).siguiente_nivel();
 			}
@@ -134,7 +130,6 @@ public class zombie : MonoBehaviour {
 	/// </summary>
 	public virtual void crea_moneda(int num_monedas) {
 		int k;
-		k = default(int);
 		float randx = 0;
 		for (k = 1; k <= num_monedas; k++) {
 			GameObject moneda;
@@ -152,10 +147,8 @@ public class zombie : MonoBehaviour {
 			monedapos = moneda.transform.position;
 			monedapos.z = moneda.transform.position.z + ( ( (BoxCollider) gameObject.GetComponent(typeof(BoxCollider)) ).center.z + randx );
 			moneda.transform.position = monedapos;
-			float tposy;
-			tposy = moneda.transform.position.y + 1;
 			monedapos = moneda.transform.position;
-			monedapos.y = tposy;
+			monedapos.y = moneda.transform.position.y + 1;
 			moneda.transform.position = monedapos;
 		}
 	}
@@ -170,7 +163,5 @@ public class zombie : MonoBehaviour {
 			textura_cambiante.renderer.material.mainTexture = textura_original;
 		}
 	}
-
-	public void Main() {}
 	 
 }
