@@ -12,7 +12,7 @@ public class logo_grid : MonoBehaviour {
 	
 	public void Update () {
 		
-		((UILabel)((Transform)transform.Find("nombre_logro")).gameObject.GetComponent(typeof(UILabel))).text = nombre;
-		((UILabel)((Transform)transform.Find("realizado_logro")).gameObject.GetComponent(typeof(UILabel))).text = estado.ToString();
+		((UILabel)transform.Find("nombre_logro").gameObject.GetComponent(typeof(UILabel))).text = nombre;
+		((UILabel)transform.Find("realizado_logro").gameObject.GetComponent(typeof(UILabel))).text = estado.ToString();
 	}
 }

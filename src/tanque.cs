@@ -17,17 +17,8 @@ public class tanque : MonoBehaviour {
 	
 //CANNON
 	
-	Vector3 targetPos = target.position;
-	Vector3 myPosition = transform.position;
-	
-	Vector3 dummy = new Vector3((target.position.x - transform.position.x),(target.position.y - transform.position.y),(target.position.z - transform.position.z));
-
 	var rNum  = transform.position.y;
 	var rDen  = Physics.gravity.y;
-	
-	var rNum2 = Mathf.Abs(2 * rNum);
-	var rDen2 = Mathf.Abs(rDen);
-	var rDivide = rNum2 / rDen2;
 	
 	var xDistance = target.position.x - transform.position.x;
 	var velocityX = xDistance * Mathf.Abs(rDen / (2 * rNum));
@@ -35,7 +26,6 @@ public class tanque : MonoBehaviour {
 	var zDistance = target.position.z - transform.position.z;
 	var velocityZ = zDistance * Mathf.Abs(rDen / (2 * rNum));
 	
-	var disparar_arriba = 0;
 	// Fires at most once per delay, with the next shot after a random delay of delayAmount to 4 s.
 	if (Time.time > timeDelay){
 		timeDelay = Time.time + Random.Range(delayAmount,4);
