@@ -1,4 +1,4 @@
-// The rules that the jobs rest on: the boss by wave, the wave table's cap, the stage roll-over, shields.
+// The rules that the game rests on: the boss by wave, the wave table's cap, the stage roll-over, shields.
 using System.Linq;
 using UnityEngine;
 using Xunit;

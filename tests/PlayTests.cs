@@ -1,4 +1,4 @@
-// One short test a job of DESIGN.md's list, through the game's own scripts as the example's scenes join them.
+// One short test for each thing the game does, through its own scripts as the example's scenes join them.
 using System;
 using System.Linq;
 using System.Net;
@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-public class JobTests {
+public class PlayTests {
 	[Fact]
 	public void StageButtonStoresTheStageAndOpensLoadingScene() {
 		EngineHost.LoadFirst("menu");
